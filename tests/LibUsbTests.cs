@@ -16,9 +16,9 @@ public class LibUsbTests
         Assert.NotEqual(0, handle);
         Assert.Equal(0, LibUsb.ClaimInterface(handle, 0));
         var data = "ping"u8.ToArray();
-        Assert.Equal(0, LibUsb.BulkTransfer(handle, 0x02, ref data[0], 4, out var sent, 1000));
+        Assert.Equal(0, LibUsb.BulkTransfer(handle, 0x02, ref data[0], data.Length, out var sent, 1000));
         Assert.Equal(4, sent);
-        Assert.Equal(0, LibUsb.BulkTransfer(handle, 0x81, ref data[0], 4, out var received, 1000));
+        Assert.Equal(0, LibUsb.BulkTransfer(handle, 0x81, ref data[0], data.Length, out var received, 1000));
         Assert.Equal("pong"u8.ToArray(), data[..received]);
         Assert.Equal(0, LibUsb.ReleaseInterface(handle, 0));
         LibUsb.Close(handle);
